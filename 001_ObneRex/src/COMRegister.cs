@@ -135,7 +135,7 @@ namespace ObneRex
             if (IsSti)
                 dLLsToRegister.Add("MDBDataBase.dll", "regsvr32.exe");
 
-            string currPath = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+            string currPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
             Int32 phase = 0;
             foreach (KeyValuePair<string, string> dllToReg in dLLsToRegister)
             {

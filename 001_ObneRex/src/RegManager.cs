@@ -333,7 +333,7 @@ namespace ObneRex
         public bool IsUserAdmin()
         {
             var identity = WindowsIdentity.GetCurrent();
-            return identity.Owner.IsWellKnown(WellKnownSidType.BuiltinAdministratorsSid);
+            return new WindowsPrincipal(identity).IsInRole(WindowsBuiltInRole.Administrator);
         }
     }
 }

@@ -22,6 +22,7 @@ namespace ObneRex
         public bool ValidateXml(string xmlFilename, bool bOnline, string xsdFilename = null)
         {
             ErrorMessage = "";
+            bValidateOk = true;
             XmlReaderSettings readerSettings = new XmlReaderSettings();
             XmlReader reader = null;
 
@@ -45,7 +46,7 @@ namespace ObneRex
                 XmlSchemaSet sc = new XmlSchemaSet();
 
                 // Add the schema to the collection.
-                sc.Add(null, xsdFilename);
+                sc.Add(null, path);
 
                 XmlSchema xsd = null;
                 foreach (XmlSchema sch in sc.Schemas())

@@ -77,7 +77,7 @@ namespace LCManager
 
             //  read the last set license model    
             //
-            if (!m_regMan.get(RegManager.RegEntries.HKEY_LOCAL_MACHINE,
+            if (!m_regMan.get(RegManager.RegEntries.localMachine,
                               m_swName, "", "LicenseModel", ref strDisplay, true))
             {
                 // no license set
@@ -154,7 +154,7 @@ namespace LCManager
                 //
                 string sorgentLicFilePath = "";
                 string destLicFilePath = "";
-                m_regMan.get(RegManager.RegEntries.HKEY_LOCAL_MACHINE,
+                m_regMan.get(RegManager.RegEntries.localMachine,
                                m_swName, "", "Path", ref destLicFilePath, true);
 
                 bool bCopied = false;
@@ -204,7 +204,7 @@ namespace LCManager
             }
 
             // set license model in registry
-            if (!m_regMan.set(RegManager.RegEntries.HKEY_LOCAL_MACHINE,
+            if (!m_regMan.set(RegManager.RegEntries.localMachine,
                               m_swName, "", "LicenseModel", SelectedLCModel.ToString(),
                               Microsoft.Win32.RegistryValueKind.DWord))
             {
@@ -244,7 +244,7 @@ namespace LCManager
         private bool resetLicense()
         {
             // set dafult license
-            if (!m_regMan.set(RegManager.RegEntries.HKEY_LOCAL_MACHINE,
+            if (!m_regMan.set(RegManager.RegEntries.localMachine,
                               m_swName, "", "LicenseModel", (CPAK_LICENSE_NONE).ToString(),
                               Microsoft.Win32.RegistryValueKind.DWord))
             {
@@ -257,7 +257,7 @@ namespace LCManager
             string licenseCode = string.Empty;
             // The value is read back rather than assumed, so CurrentLCModel holds what the
             // registry actually stores.
-            if (!m_regMan.get(RegManager.RegEntries.HKEY_LOCAL_MACHINE,
+            if (!m_regMan.get(RegManager.RegEntries.localMachine,
                               m_swName, "", "LicenseModel", ref licenseCode, true))
             {
                 // no license set
@@ -277,7 +277,7 @@ namespace LCManager
         {
             bool IsSti = false;
             string errMsg = string.Empty;
-            var filePath = Process.GetCurrentProcess().MainModule.FileName;
+            var filePath = Application.ExecutablePath;
             var zipPath = System.IO.Path.GetDirectoryName(filePath);
 
             // Counts every call, including those whose archive is missing, so phase numbers in the
@@ -490,7 +490,7 @@ namespace LCManager
                 return;
             }
 
-            if (!m_regMan.get(RegManager.RegEntries.HKEY_CLASSES_ROOT,
+            if (!m_regMan.get(RegManager.RegEntries.classesRoot,
                             "MDBGrid.Manager", "CLSID", "", ref value, false))
             {
                 MessageBox.Show("Chiave 'MDBGrid.Manager' non esistente!\nClear non necessario!");
@@ -501,7 +501,7 @@ namespace LCManager
             MessageBox.Show("Chiave di 'MDBGrid.Manager' -> 'CLSID' = '"+value+"'\ntrovata!");
 
             //  delete MDBGrid.Manager
-            if (!m_regMan.deleteKey(RegManager.RegEntries.HKEY_CLASSES_ROOT,
+            if (!m_regMan.deleteKey(RegManager.RegEntries.classesRoot,
                                     "MDBGrid.Manager"))
             {
                 MessageBox.Show("Errore eseguendo il clear di 'MDBGrid.Manager' (" + value + ")!");
@@ -510,7 +510,7 @@ namespace LCManager
             }
 
             //  delete CLSID 
-            if (!m_regMan.deleteKeyTree(RegManager.RegEntries.HKEY_LOCAL_MACHINE,
+            if (!m_regMan.deleteKeyTree(RegManager.RegEntries.localMachine,
                                         @"SOFTWARE\Classes", "CLSID", value, false))
             {
                 MessageBox.Show("Errore eseguendo il clear di 'MDBGrid.Manager'!");
