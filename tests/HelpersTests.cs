@@ -19,14 +19,6 @@ namespace Tests
         const string Sw = "ObneRexTests";
         static readonly RegManager.RegEntries CU = RegManager.RegEntries.currentUser;
 
-        static string Script(string dir, string name, string body)
-        {
-            string path = Path.Combine(dir, name);
-            File.WriteAllText(path, "#!/bin/sh\n" + body + "\n");
-            Process.Start("chmod", "+x " + path).WaitForExit();
-            return path;
-        }
-
         [Fact]
         public void RegManager_SetGetDeleteValuesAndKeys()
         {
@@ -83,8 +75,7 @@ namespace Tests
             string dir = TempDir(), err = "";
             string dll = Path.Combine(dir, "Componente.dll");
             File.WriteAllText(dll, "");
-            string regasm = Environment.GetEnvironmentVariable("PATH").Split(':')
-                .Select(p => Path.Combine(p, "regasm.exe")).First(File.Exists);
+            string regasm = OnPath("regasm.exe");
 
             Assert.Equal(0, com.CpCOMRegister(dll, "regsvr32.exe", true, ref err));
             Assert.Equal("No errors!", err);

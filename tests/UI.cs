@@ -122,6 +122,17 @@ namespace Tests
 
         public static void Click(object form, string button) => Get<Button>(form, button).PerformClick();
 
+        public static string Script(string dir, string name, string body)
+        {
+            string path = Path.Combine(dir, name);
+            File.WriteAllText(path, "#!/bin/sh\n" + body + "\n");
+            Process.Start("chmod", "+x " + path).WaitForExit();
+            return path;
+        }
+
+        public static string OnPath(string name) =>
+            Environment.GetEnvironmentVariable("PATH").Split(':').Select(p => Path.Combine(p, name)).First(File.Exists);
+
         public static string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "obnerex-" + Guid.NewGuid().ToString("N"));

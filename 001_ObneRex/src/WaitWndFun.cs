@@ -28,8 +28,9 @@ namespace ObneRex
             Text = message;
             lblMessage.Text = message;
             base.Show(owner);
-            // Il chiamante non torna al ciclo dei messaggi finché non chiude la finestra.
-            Refresh();
+            // Il chiamante non torna al ciclo dei messaggi finché non chiude la finestra: la si
+            // disegna subito.
+            Application.DoEvents();
         }
     }
 }
