@@ -226,9 +226,9 @@ namespace Tests
             Assert.Equal(new Dictionary<string, string> { { "Provider", "SQLOLEDB.1" }, { "Data Source", "SRV" } },
                          dlg.dizionario("Provider=SQLOLEDB.1;Data Source=SRV;"));
 
-            var bad = NewDialog(1, 5);
+            var bad = NewDialog(1, 1);
             Run(() => bad.ShowDialog());
-            Assert.Equal("Impossibile rendere corrente il tab n. 5", Messages[0]);
+            Assert.Equal("Impossibile rendere corrente il tab n. 1", Messages[0]);
         }
 
         [Fact]

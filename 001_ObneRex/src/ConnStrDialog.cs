@@ -747,7 +747,7 @@ namespace ObneRex
 
                 // m_dbTabCurrent is a zero-based index into the tabs left after removal, not a
                 // bit. With mask 6, index 0 is the SQL Server tab.
-                if (m_dbTabCurrent > tabMainControl.TabCount)
+                if (m_dbTabCurrent >= tabMainControl.TabCount)
                 {
                     MessageBox.Show("Impossibile rendere corrente il tab n. " + m_dbTabCurrent);
                     Close();
