@@ -125,10 +125,6 @@ namespace Tests
             Run(() => dlg.ShowDialog(),
                 Do(() =>
                 {
-                    // Mono leaves the first page hidden after the pages before it are removed: the
-                    // user selects it again.
-                    Get<TabControl>(dlg, "tabMainControl").SelectedIndex = 1;
-                    Get<TabControl>(dlg, "tabMainControl").SelectedIndex = 0;
                     Get<RadioButton>(dlg, "rad_stringaconn").Checked = true;
                     box = Get<TextBox>(dlg, "txt_stringaconn");
                     Click(dlg, "btn_build");
@@ -225,6 +221,11 @@ namespace Tests
             Assert.Equal(ConnStrDialog.DbType.none, dlg.dbType());
             Assert.Equal(new Dictionary<string, string> { { "Provider", "SQLOLEDB.1" }, { "Data Source", "SRV" } },
                          dlg.dizionario("Provider=SQLOLEDB.1;Data Source=SRV;"));
+
+            var only = NewDialog(4, 0);
+            bool shown = false;
+            Run(() => only.ShowDialog(), Do(() => { shown = Get<TextBox>(only, "txt_PostgreSQLServer").Visible; only.Close(); }));
+            Assert.True(shown);
 
             var bad = NewDialog(1, 1);
             Run(() => bad.ShowDialog());

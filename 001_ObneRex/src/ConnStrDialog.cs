@@ -754,6 +754,7 @@ namespace ObneRex
                 }
 
                 tabMainControl.SelectedIndex = m_dbTabCurrent;
+                tabMainControl.SelectedTab.Show();
             }
             catch (Exception exc)
             {
