@@ -12,7 +12,8 @@ namespace Tests
 {
     /// <summary>
     /// ConnStrDialog driven as a user would. The PostgreSQL role and database are the ones that
-    /// .ci/run creates (obnerex / obnerex on 127.0.0.1). No test reaches the OLE DB connection test.
+    /// .ci/run creates (obnerex / obnerex on 127.0.0.1). The OLE DB connection test goes through the
+    /// stand-in stubs/OleDb, compiled into ObneRex off Windows.
     /// </summary>
     public class ConnStrDialogTests
     {
@@ -113,6 +114,52 @@ namespace Tests
             Assert.Empty(Get<ComboBox>(dlg, "cmb_accessDB").Items);
             string s = null;
             Assert.False(dlg.GetConnectionString(ref s));
+        }
+
+        [Fact]
+        public void OleDbTabs_AccessDatabaseSqlServerAndUdlFileAreAccepted()
+        {
+            string dir = TempDir();
+            string mdb = Path.Combine(dir, "vendite.mdb");
+            byte[] head = new byte[64];
+            System.Text.Encoding.ASCII.GetBytes("Standard Jet DB").CopyTo(head, 4);
+            File.WriteAllBytes(mdb, head);
+            string text = Path.Combine(dir, "testo.mdb");
+            File.WriteAllText(text, "solo testo, non un database Access");
+            const string udlString = "Provider=SQLOLEDB.1;Data Source=srv1;User ID=sa;Password=pw;Initial Catalog=vendite";
+            string udl = Path.Combine(dir, "vendite.udl");
+            File.WriteAllText(udl, "[oledb]\n; Everything after this line is an OLE DB initstring\n" + udlString + "\n");
+            string s = null;
+
+            var access = NewDialog(1, 0);
+            Run(() => access.ShowDialog(),
+                Do(() => { Get<TextBox>(access, "txt_accessDB").Text = text; Click(access, "btn_OK"); }),
+                Do(() => { Get<TextBox>(access, "txt_accessDB").Text = mdb; Click(access, "btn_OK"); }));
+            Assert.Equal(new[] { "Parametri di connessione errati. Connessione non riuscita (1)." }, Messages);
+            Assert.True(access.GetConnectionString(ref s));
+            Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Persist Security Info=False;Data Source=" + mdb + ";", s);
+            Assert.Equal(ConnStrDialog.DbType.msAccess, access.dbType());
+            Assert.Equal(mdb, History("Access", "0"));
+
+            var sql = NewDialog(2, 0);
+            Run(() => sql.ShowDialog(), Do(() =>
+            {
+                Get<TextBox>(sql, "txt_server").Text = "srv1";
+                Get<TextBox>(sql, "txt_database").Text = "vendite";
+                Get<RadioButton>(sql, "rad_autSQL").Checked = true;
+                Get<TextBox>(sql, "txt_nome_SQLserver").Text = "sa";
+                Get<TextBox>(sql, "txt_password_SQLserver").Text = "pw";
+                Click(sql, "btn_OK");
+            }));
+            Assert.True(sql.GetConnectionString(ref s));
+            Assert.Equal(ConnStrDialog.DbType.msSql, sql.dbType());
+
+            var file = NewDialog(8, 0);
+            Run(() => file.ShowDialog(), Do(() => { Get<TextBox>(file, "txt_UDL").Text = udl; Click(file, "btn_OK"); }));
+            Assert.Empty(Messages);
+            Assert.True(file.GetConnectionString(ref s));
+            Assert.Equal(udlString, s);
+            Assert.Equal(udl, History("UDL", "0"));
         }
 
         [Fact]
