@@ -87,8 +87,11 @@ namespace Tests
             Assert.Equal("File '/nessuna/gacutil.exe' non trovato!", err);
             Assert.Equal(-1, com.CpCOMRegister(dir + "/Assente.dll", "regsvr32.exe", true, ref err));
             Assert.Equal("File '" + dir + "/Assente.dll' non trovato!", err);
-            Assert.Equal(-1, com.CpCOMRegister(dll, Script(dir, "gacutil.exe", "exit 3"), true, ref err));
+            string args = Path.Combine(dir, "args"), gacutil = Script(dir, "gacutil.exe", "echo \"$*\" >> " + args + "\nexit 3");
+            Assert.Equal(-1, com.CpCOMRegister(dll, gacutil, true, ref err));
             Assert.Equal("Gacutil - Exit code = 3", err);
+            Assert.Equal(-1, com.CpCOMRegister(dll, gacutil, false, ref err));
+            Assert.Equal(new[] { "/i " + dll + " /silent", "/u Componente /silent" }, File.ReadAllLines(args));
         }
 
         [Fact]

@@ -38,13 +38,13 @@ namespace ObneRex
             // system path; regasm and gacutil must exist at the given path.
             if ((method != RegMethod.regsrv32) && (!File.Exists(exeFile)))
             {
-                errMsg = string.Format("File '" + exeFile + "' non trovato!");
+                errMsg = string.Format("File '{0}' non trovato!", exeFile);
                 return -1;
             }
 
             if (!File.Exists(dllFile))
             {
-                errMsg = string.Format("File '" + dllFile + "' non trovato!");
+                errMsg = string.Format("File '{0}' non trovato!", dllFile);
                 return -1;
             }
 
@@ -55,7 +55,7 @@ namespace ObneRex
                 case RegMethod.regsrv32:
                     // Every tool runs with its silent switch, so no dialog blocks the wait below;
                     // regsvr32 takes /u after the path to unregister.
-                    strArg = string.Format("\"" + dllFile + "\" /s");
+                    strArg = "\"" + dllFile + "\" /s";
                     if (!bRegister)
                         strArg += " /u";
                     break;
@@ -63,15 +63,16 @@ namespace ObneRex
                     // /codebase records the DLL's own path, so the file must stay where it was
                     // registered.
                     if (bRegister)
-                        strArg = string.Format("\"" + dllFile + "\" /codebase /silent");
+                        strArg = "\"" + dllFile + "\" /codebase /silent";
                     else
-                        strArg = string.Format("\"" + dllFile + "\" /unregister /silent");
+                        strArg = "\"" + dllFile + "\" /unregister /silent";
                     break;
                 case RegMethod.gacutil:
+                    // gacutil takes its switch first; /u takes the assembly name, not the file.
                     if (bRegister)
-                        strArg = string.Format("\"" + dllFile + "\" /i /silent");
+                        strArg = "/i \"" + dllFile + "\" /silent";
                     else
-                        strArg = string.Format("\"" + dllFile + "\" /u /silent");
+                        strArg = "/u " + Path.GetFileNameWithoutExtension(dllFile) + " /silent";
                     break;
             }
 
@@ -113,7 +114,7 @@ namespace ObneRex
             }
             catch (Exception ex)
             {
-                errMsg = string.Format("*** Process.Start error! (" + ex.Message + ") - " + exeFile + " " + strArg);
+                errMsg = "*** Process.Start error! (" + ex.Message + ") - " + exeFile + " " + strArg;
                 res = -1;
             }
             p.Close();
@@ -142,12 +143,12 @@ namespace ObneRex
                 phase++;
                 // The database component is added last, so with IsSti it is phase 5; phases 1 to 4
                 // are fixed in the order listed.
-                var dllPath = string.Format(currPath + "\\" + dllToReg.Key);
+                var dllPath = currPath + "\\" + dllToReg.Key;
                 var exePath = dllToReg.Value;
                 // Only regsvr32 is left as a bare name; regasm and gacutil are expected in the
                 // application folder beside the DLLs.
                 if (dllToReg.Value != "regsvr32.exe")
-                    exePath = string.Format(currPath + "\\" + dllToReg.Value);
+                    exePath = currPath + "\\" + dllToReg.Value;
                 // A failed phase is logged and the loop continues with the remaining DLLs.
                 if (CpCOMRegister(dllPath, exePath, true, ref errMsg) == -1)
                     logText += string.Format("Registrazione dll: errore nella fase: {0}\n", phase);
