@@ -161,12 +161,13 @@ namespace Tests
         {
             public int A { get; set; } = 1;
             public string B { get; set; } = "x";
+            public string C { get; set; }
         }
 
         [Fact]
         public void INISerializer_WritesOneSectionOfProperties()
         {
-            Assert.Equal("[S]\nA=1\nB=x\n", INISerializer.SerializeObject(new Cfg(), "S"));
+            Assert.Equal("[S]\nA=1\nB=x\nC=\n", INISerializer.SerializeObject(new Cfg(), "S"));
             Assert.StartsWith("[Tests.HelpersTests+Cfg]\n", INISerializer.SerializeObject(new Cfg()));
             Assert.Null(INISerializer.SerializeObject(null));
         }

@@ -20,7 +20,7 @@ namespace ObneRex
             Dictionary<string, string> properties = new Dictionary<string, string>();
             foreach (var prop in obj.GetType().GetProperties())
             {
-                properties.Add(prop.Name, prop.GetValue(obj, null).ToString());
+                properties.Add(prop.Name, prop.GetValue(obj, null)?.ToString());
             }
             return properties;
         }
