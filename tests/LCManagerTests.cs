@@ -234,6 +234,9 @@ namespace Tests
                 using (var writer = new StreamWriter(archive.CreateEntry(zip == "DevExpress21.1" ? "DevExpress.Charts.v21.1.Core.dll" : zip + ".txt").Open()))
                     writer.Write(zip);
             File.WriteAllText(Path.Combine(dir, "LCManager.log"), "precedente\n");
+            // EXT left half filled by an earlier run, without the marker DLL
+            Directory.CreateDirectory(Path.Combine(dir, "EXT"));
+            File.WriteAllText(Path.Combine(dir, "EXT", "Ext.txt"), "vecchio");
 
             Process lc = StartLCManager(dir, "/r");
             bool waitShown = false;

@@ -304,8 +304,8 @@ namespace LCManager
                         if (!dest.Equals(""))
                         {
                             // An existing destination is not unpacked again, so a rerun does not
-                            // fail on files already extracted; EXT alone is refilled when the
-                            // marker DLL is missing from it.
+                            // fail on files already extracted; EXT alone is emptied and refilled
+                            // when the marker DLL is missing from it.
                             if (!Directory.Exists(destZipFile))
                             {
                                 ZipFile.ExtractToDirectory(zipFile, destZipFile);
@@ -314,6 +314,7 @@ namespace LCManager
                             {
                                 if (dest == "\\EXT" && !File.Exists(destZipFile + "\\DevExpress.Charts.v21.1.Core.dll"))
                                 {
+                                    Directory.Delete(destZipFile, true);
                                     ZipFile.ExtractToDirectory(zipFile, destZipFile);
                                 }
                             }
