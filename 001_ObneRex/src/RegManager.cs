@@ -67,9 +67,9 @@ namespace ObneRex
                 m_fullPath = m_companyEntry + swName + @"\" + regKey;
             else
                 m_fullPath = swName + @"\" + regKey;
+            RegistryKey rk = null;
             try
             {
-                RegistryKey rk;
                 // Scegli una base
                 if (ra == RegEntries.currentUser)
                 {
@@ -97,6 +97,7 @@ namespace ObneRex
             }
             catch (Exception)
             {
+                if (rk != null) rk.Close();
                 return false;
             }
 
@@ -109,9 +110,9 @@ namespace ObneRex
                 m_fullPath = m_companyEntry + swName + @"\" + regKey;
             else
                 m_fullPath = swName + @"\" + regKey;
+            RegistryKey rk = null;
             try
             {
-                RegistryKey rk;
                 // Scegli una base
                 if (ra == RegEntries.currentUser)
                 {
@@ -143,6 +144,7 @@ namespace ObneRex
             }
             catch (Exception)
             {
+                if (rk != null) rk.Close();
                 return false;
             }
 
@@ -181,9 +183,9 @@ namespace ObneRex
             else
                 m_fullPath = swName + @"\" + regKey;
 
+            RegistryKey rk = null;
             try
             {
-                RegistryKey rk;
                 // Scegli una base
                 if (ra == RegEntries.currentUser)
                 {
@@ -211,6 +213,7 @@ namespace ObneRex
             }
             catch (Exception)
             {
+                if (rk != null) rk.Close();
                 return false;
             }
 
@@ -233,16 +236,16 @@ namespace ObneRex
                 m_fullPath = m_companyEntry + swName + @"\" + regKey;
             else
                 m_fullPath = swName + @"\" + regKey;
+            RegistryKey rk = null;
             try
             {
-                RegistryKey rk;
                 // Scegli una base
                 if (ra == RegEntries.currentUser)
-                    rk = Registry.CurrentUser.OpenSubKey(m_fullPath, true);
+                    rk = Registry.CurrentUser.OpenSubKey(m_fullPath);
                 else if (ra == RegEntries.localMachine)
-                    rk = Registry.LocalMachine.OpenSubKey(m_fullPath, true);
+                    rk = Registry.LocalMachine.OpenSubKey(m_fullPath);
                 else if (ra == RegEntries.classesRoot)
-                    rk = Registry.ClassesRoot.OpenSubKey(m_fullPath, true);
+                    rk = Registry.ClassesRoot.OpenSubKey(m_fullPath);
                 else
                     return false;
 
@@ -252,14 +255,17 @@ namespace ObneRex
                     if (rk.GetValue(i.ToString()).Equals(value))
                     {
                         keyName = i.ToString();
+                        rk.Close();
                         return true;
                     }
                 }
+                rk.Close();
                 return false;
 
             }
             catch (Exception)
             {
+                if (rk != null) rk.Close();
                 return false;
             }
         }
@@ -291,6 +297,7 @@ namespace ObneRex
                     catch
                     {
                         m_errMessage = $"Conversione di {rk.Name} intero fallita" ;
+                        rk.Close();
                         return false;
                     }
                     if (a <= MaxItemInHistory - 1)
@@ -306,11 +313,12 @@ namespace ObneRex
                 hashTpaths["0"] = keyValue;
 
                 //pulisci  
-                rk = Registry.CurrentUser.OpenSubKey(fullPathHistory, true);
+                rk = Registry.CurrentUser.OpenSubKey(m_companyEntry + swName + @"\" + regKey, true);
                 try
                 {
                     rk.DeleteSubKey(keyToSave, true);
                 } catch (Exception) { };
+                rk.Close();
 
                 // Create key
                 rk = Registry.CurrentUser.CreateSubKey(fullPathHistory);
