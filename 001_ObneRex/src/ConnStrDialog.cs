@@ -451,7 +451,7 @@ namespace ObneRex
         {
             OpenFileDialog openfilediag = new OpenFileDialog();
             openfilediag.FileName = "";
-            openfilediag.DefaultExt = "mdb";
+            openfilediag.DefaultExt = "udl";
             openfilediag.Filter = "Universal Data Link files (*.udl)|*.udl";
             openfilediag.InitialDirectory = "c:\\";
             openfilediag.Multiselect = false;
@@ -581,6 +581,7 @@ namespace ObneRex
                     object read_value = HKEY_LOCAL_USER.GetValue(Convert.ToString(i));
                     if (read_value != null) cmb_source.Items.Add(read_value.ToString());
                 }
+                HKEY_LOCAL_USER.Close();
             }
             catch (Exception ex)
             {
@@ -683,7 +684,8 @@ namespace ObneRex
                     // The subkey is deleted and rebuilt so that no old numbered value survives
                     // next to the renumbered ones.
                     HKEY_LOCAL_USER.DeleteSubKey(key_to_save, false);
-                    HKEY_LOCAL_USER = HKEY_LOCAL_USER.CreateSubKey(key_to_save);
+                    HKEY_LOCAL_USER.Close();
+                    HKEY_LOCAL_USER = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key_prefix + key_to_save);
                     foreach (string key in registry_items.Keys)
                     {
                         HKEY_LOCAL_USER.SetValue(key, registry_items[key].ToString(), Microsoft.Win32.RegistryValueKind.String);
@@ -751,6 +753,7 @@ namespace ObneRex
                 {
                     MessageBox.Show("Impossibile rendere corrente il tab n. " + m_dbTabCurrent);
                     Close();
+                    return;
                 }
 
                 tabMainControl.SelectedIndex = m_dbTabCurrent;
@@ -963,6 +966,7 @@ namespace ObneRex
                 else
                 {
                     btnConfigConnect.BackColor = Color.Red;
+                    connection_string = "";
                     MessageBox.Show("La connessione non è andata a buon fine " + cmb_Config.Text);
                 }
             }
@@ -977,6 +981,7 @@ namespace ObneRex
                 else
                 {
                     btnConfigConnect.BackColor = Color.Red;
+                    connection_string = "";
                     MessageBox.Show("La connessione non è andata a buon fine " + cmb_Config.Text);
                 }
             }
@@ -1030,6 +1035,7 @@ namespace ObneRex
                         cfgString.Add(v[0] + "|" + key);
                     }
                 }
+                HKEY_LOCAL_USER.Close();
             }
             return cfgString;
         }
