@@ -53,6 +53,7 @@ namespace ObneRex
 
             DialogResult result = inputBox.ShowDialog();
             input = textBox.Text;
+            inputBox.Dispose();
             return result;
         }
     }

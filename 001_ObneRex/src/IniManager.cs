@@ -48,7 +48,7 @@ namespace ObneRex
             GetPrivateProfileString(Section, Key, "", sReadValue, 255, path);
 
             System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
-            if (!Double.TryParse(sReadValue.ToString(), System.Globalization.NumberStyles.Number, ci, out rValue))
+            if (!Double.TryParse(sReadValue.ToString(), System.Globalization.NumberStyles.Number | System.Globalization.NumberStyles.AllowExponent, ci, out rValue))
             {
                 errorMessage = "Sezione: " + Section + " chiave: " + Key + " valore non valido";
                 return Default;

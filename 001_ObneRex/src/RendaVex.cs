@@ -68,7 +68,7 @@ namespace ObneRex
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show("EncryptText", string.Format("input:{0}, error: {1}" , p_input, ex.Message));
+                System.Windows.Forms.MessageBox.Show(string.Format("input:{0}, error: {1}" , p_input, ex.Message), "EncryptText");
             }
             return false;
         }
@@ -128,7 +128,7 @@ namespace ObneRex
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show("DecryptText", string.Format("input:{0}, error: {1}", string.IsNullOrEmpty(p_input) ? "null" : p_input, ex.Message));
+                System.Windows.Forms.MessageBox.Show(string.Format("input:{0}, error: {1}", string.IsNullOrEmpty(p_input) ? "null" : p_input, ex.Message), "DecryptText");
             }
             return false;
         }

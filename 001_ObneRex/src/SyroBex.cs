@@ -26,6 +26,8 @@ namespace ObneRex
                 else
                     Process.Start("notepad.exe", fileName);
             }
+            else
+                return false;
             return true;
         }
 
@@ -72,18 +74,20 @@ namespace ObneRex
 
         public bool CpGetFolderPath(string startPath, ref string folderPath, string title = "Selezione cartella")
         {
-            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
-            folderBrowserDialog.Description = title;
-            folderBrowserDialog.ShowNewFolderButton = false;
-            folderBrowserDialog.SelectedPath = startPath;
-
-            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog())
             {
-                folderPath = folderBrowserDialog.SelectedPath;
-                return true;
-            }
+                folderBrowserDialog.Description = title;
+                folderBrowserDialog.ShowNewFolderButton = false;
+                folderBrowserDialog.SelectedPath = startPath;
 
-            return false;
+                if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+                {
+                    folderPath = folderBrowserDialog.SelectedPath;
+                    return true;
+                }
+
+                return false;
+            }
         }
 
 

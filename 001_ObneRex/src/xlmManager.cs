@@ -60,9 +60,14 @@ namespace ObneRex
             }
             reader = XmlReader.Create(xmlFilename, readerSettings);
 
-            while (reader.Read()) ;
-
-            reader.Close();
+            try
+            {
+                while (reader.Read()) ;
+            }
+            finally
+            {
+                reader.Close();
+            }
             return bValidateOk; 
         }
 
