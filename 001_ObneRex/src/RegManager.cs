@@ -241,11 +241,11 @@ namespace ObneRex
             {
                 // Scegli una base
                 if (ra == RegEntries.currentUser)
-                    rk = Registry.CurrentUser.OpenSubKey(m_fullPath);
+                    rk = Registry.CurrentUser.OpenSubKey(m_fullPath, true);
                 else if (ra == RegEntries.localMachine)
-                    rk = Registry.LocalMachine.OpenSubKey(m_fullPath);
+                    rk = Registry.LocalMachine.OpenSubKey(m_fullPath, true);
                 else if (ra == RegEntries.classesRoot)
-                    rk = Registry.ClassesRoot.OpenSubKey(m_fullPath);
+                    rk = Registry.ClassesRoot.OpenSubKey(m_fullPath, true);
                 else
                     return false;
 
