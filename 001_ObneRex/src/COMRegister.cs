@@ -91,22 +91,18 @@ namespace ObneRex
                 Int32 exitCode = p.ExitCode;
                 if (exitCode != 0)
                 {
-                    string sErr;
                     switch (method)
                     {
                         case RegMethod.regsrv32:
-                            sErr = string.Format(string.Format("Regsvr32 - Exit code = {0}", exitCode));
-                            errMsg = string.Format(sErr);
+                            errMsg = string.Format("Regsvr32 - Exit code = {0}", exitCode);
                             res = -1;
                             break;
                         case RegMethod.regasm:
-                            sErr = string.Format(string.Format("Regasm - Exit code = {0}", exitCode));
-                            errMsg = string.Format(sErr);
+                            errMsg = string.Format("Regasm - Exit code = {0}", exitCode);
                             res = -1;
                             break;
                         case RegMethod.gacutil:
-                            sErr = string.Format(string.Format("Gacutil - Exit code = {0}", exitCode));
-                            errMsg = string.Format(sErr);
+                            errMsg = string.Format("Gacutil - Exit code = {0}", exitCode);
                             res = -1;
                             break;
                     }
