@@ -29,7 +29,7 @@ namespace ObneRex
 
         public IniManager(string IniPath = null)
         {
-            path = new FileInfo(IniPath ?? EXE + ".ini").FullName.ToString();
+            path = new FileInfo(IniPath ?? EXE + ".ini").FullName;
         }
 
 
@@ -157,9 +157,9 @@ namespace ObneRex
 
                 if (size < MAX_BUFFER - 2)
                 {
-                    string cool = Marshal.PtrToStringAuto(ptr, size - 1);
+                    string pairs = Marshal.PtrToStringAuto(ptr, size - 1);
                     Marshal.FreeCoTaskMem(ptr);
-                    return cool.Split(new char[] { '\0' });
+                    return pairs.Split(new char[] { '\0' });
                 }
 
                 Marshal.FreeCoTaskMem(ptr);

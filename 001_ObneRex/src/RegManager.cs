@@ -289,10 +289,10 @@ namespace ObneRex
                 foreach (string keyName in rk.GetValueNames())
                 {
                     // read
-                    int a = 0;
+                    int serial = 0;
                     try
                     {
-                        a = Convert.ToInt32(keyName) + 1;
+                        serial = Convert.ToInt32(keyName) + 1;
                     }
                     catch
                     {
@@ -300,8 +300,8 @@ namespace ObneRex
                         rk.Close();
                         return false;
                     }
-                    if (a <= MaxItemInHistory - 1)
-                        hashTpaths[Convert.ToString(a)] = rk.GetValue(keyName).ToString();
+                    if (serial <= MaxItemInHistory - 1)
+                        hashTpaths[Convert.ToString(serial)] = rk.GetValue(keyName).ToString();
                 }
                 rk.Close();
 

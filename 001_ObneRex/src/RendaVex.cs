@@ -18,13 +18,13 @@ namespace ObneRex
                 if (string.IsNullOrEmpty(p_psw))
                     return false;
 
-                string input = "";
+                string key = "";
                 if (p_psw.Length >= 16)
-                    input = p_psw.Substring(0, 16);
+                    key = p_psw.Substring(0, 16);
                 else
-                    input = p_psw.PadLeft(16, '0');
+                    key = p_psw.PadLeft(16, '0');
 
-                byte[] saltBytes = System.Text.Encoding.UTF8.GetBytes(input);
+                byte[] keyBytes = System.Text.Encoding.UTF8.GetBytes(key);
 
                 if (p_input == null || p_input.Length <= 0)
                     throw new ArgumentNullException("p_input");
@@ -39,8 +39,8 @@ namespace ObneRex
                     rijAlg.Mode = CipherMode.CBC;
                     rijAlg.Padding = PaddingMode.PKCS7;
                     rijAlg.FeedbackSize = 128;
-                    rijAlg.Key = saltBytes;
-                    rijAlg.IV = saltBytes;
+                    rijAlg.Key = keyBytes;
+                    rijAlg.IV = keyBytes;
 
                     // Create an encryptor to perform the stream transform.
                     ICryptoTransform cryptoTransform = rijAlg.CreateEncryptor(rijAlg.Key, rijAlg.IV);
@@ -81,16 +81,15 @@ namespace ObneRex
                 if (p_input == null || p_input.Length <= 0)
                     throw new ArgumentNullException("input");
 
-                byte[] inputBytes = System.Convert.FromBase64String(p_input); ;
+                byte[] inputBytes = System.Convert.FromBase64String(p_input);
 
-                string psw = p_psw;
-                string input = "";
-                if (psw.Length >= 16)
-                    input = psw.Substring(0, 16);
+                string key = "";
+                if (p_psw.Length >= 16)
+                    key = p_psw.Substring(0, 16);
                 else
-                    input = psw.PadLeft(16, '0');
+                    key = p_psw.PadLeft(16, '0');
 
-                byte[] saltBytes = System.Text.Encoding.UTF8.GetBytes(input);
+                byte[] keyBytes = System.Text.Encoding.UTF8.GetBytes(key);
 
                 // Declare the string used to hold
                 // the decrypted text.
@@ -103,8 +102,8 @@ namespace ObneRex
                     rijAlg.Mode = CipherMode.CBC;
                     rijAlg.Padding = PaddingMode.PKCS7;
                     rijAlg.FeedbackSize = 128;
-                    rijAlg.Key = saltBytes;
-                    rijAlg.IV = saltBytes;
+                    rijAlg.Key = keyBytes;
+                    rijAlg.IV = keyBytes;
 
                     // Create a decryptor to perform the stream transform.
                     ICryptoTransform cryptoTransform = rijAlg.CreateDecryptor(rijAlg.Key, rijAlg.IV);

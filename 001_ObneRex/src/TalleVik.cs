@@ -11,7 +11,7 @@ namespace ObneRex
 
             for (int i = 0; i < s.Length; i++)
             {
-                char c = Convert.ToChar(s[i]);
+                char c = s[i];
                 if ((c == '|') || (c == '%') || (c == '$'))
                 {
                     System.Windows.Forms.MessageBox.Show("Carattere non valido nel " + sMsg + ": " + c.ToString(), "Errore");
