@@ -35,7 +35,6 @@ namespace ObneRex
         const string m_key_Config = "Config";
         private string connection_string = "";
         private string key_prefix = "Software\\IxraRix\\IxraRixConnections\\ConnStrDialog\\";
-        private SyroBex ixrarixF = new SyroBex();
         private RendaVex ixrarixC = new RendaVex();
         /// <summary>
         /// Default bit mask of visible tabs, 1 + 2, which keeps Access and SQL Server; see
@@ -477,8 +476,8 @@ namespace ObneRex
                     // PromptNew returns null when the user cancels.
                     if (connection == null) return;
                 }
-                while (!checkConnectionString(connection.ConnectionString.ToString()));
-                txt_stringaconn.Text = connection.ConnectionString.ToString();
+                while (!checkConnectionString(connection.ConnectionString));
+                txt_stringaconn.Text = connection.ConnectionString;
             }
             else
             {
@@ -493,9 +492,9 @@ namespace ObneRex
                 {
                     if (connection != null)
                     {
-                        if (!checkConnectionString(connection.ConnectionString.ToString()))
+                        if (!checkConnectionString(connection.ConnectionString))
                             continue;
-                        txt_stringaconn.Text = connection.ConnectionString.ToString();
+                        txt_stringaconn.Text = connection.ConnectionString;
                     }
                     break;
                 }
@@ -575,13 +574,13 @@ namespace ObneRex
             cmb_source.Items.Clear();
             try
             {
-                Microsoft.Win32.RegistryKey HKEY_LOCAL_USER = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key_prefix + key_to_read);
+                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key_prefix + key_to_read);
                 for (int i = 0; i < HISTORY_MAX; i++)
                 {
-                    object read_value = HKEY_LOCAL_USER.GetValue(Convert.ToString(i));
+                    object read_value = rk.GetValue(Convert.ToString(i));
                     if (read_value != null) cmb_source.Items.Add(read_value.ToString());
                 }
-                HKEY_LOCAL_USER.Close();
+                rk.Close();
             }
             catch (Exception ex)
             {
@@ -603,29 +602,29 @@ namespace ObneRex
         {
             try
             {
-                Microsoft.Win32.RegistryKey HKEY_LOCAL_USER = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key_prefix + key);
+                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key_prefix + key);
 
                 // GetValueNames returns an array, so deleting values inside this loop does not
                 // disturb the iteration. Deleting leaves gaps in the numbering, which read_history
                 // skips.
-                foreach (string subkey in HKEY_LOCAL_USER.GetValueNames())
+                foreach (string subkey in rk.GetValueNames())
                 {
-                    string valore = HKEY_LOCAL_USER.GetValue(subkey).ToString();
-                    string provaDArray = string.Empty;
+                    string valore = rk.GetValue(subkey).ToString();
+                    string connStr = string.Empty;
                     string[] arrayStringa = valore.Split('|');
                     if (arrayStringa.Length < 2)
                     {
                         if (valore == txt)
-                            HKEY_LOCAL_USER.DeleteValue(subkey);
+                            rk.DeleteValue(subkey);
                         continue;
                     }
-                    ixrarixC.DecryptText(arrayStringa[1], "xxx", ref provaDArray);
-                    if (arrayStringa[0] + "|" + provaDArray == txt)
+                    ixrarixC.DecryptText(arrayStringa[1], "xxx", ref connStr);
+                    if (arrayStringa[0] + "|" + connStr == txt)
                     {
-                        HKEY_LOCAL_USER.DeleteValue(subkey);
+                        rk.DeleteValue(subkey);
                     }
                 }
-                HKEY_LOCAL_USER.Close();
+                rk.Close();
             }
             catch (Exception ex)
             {
@@ -648,11 +647,11 @@ namespace ObneRex
         {
             try
             {
-                Microsoft.Win32.RegistryKey HKEY_LOCAL_USER = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key_prefix + key_to_save, false);
+                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key_prefix + key_to_save, false);
                 Hashtable registry_items = new Hashtable();
-                if (HKEY_LOCAL_USER != null)
+                if (rk != null)
                 {
-                    foreach (string item in HKEY_LOCAL_USER.GetValueNames())
+                    foreach (string item in rk.GetValueNames())
                     {
                         int serial = 0;
                         try
@@ -671,26 +670,26 @@ namespace ObneRex
                         // entries remain.
                         if (serial <= HISTORY_MAX - 1)
                         {
-                            registry_items[Convert.ToString(serial)] = HKEY_LOCAL_USER.GetValue(item).ToString();
+                            registry_items[Convert.ToString(serial)] = rk.GetValue(item).ToString();
                         }
                     }
-                    HKEY_LOCAL_USER.Close();
+                    rk.Close();
                 }
                 if (!registry_items.ContainsValue(txt_source))
                 {
                     registry_items["0"] = txt_source;
                     //riscrivo le chiavi del percorso registry
-                    HKEY_LOCAL_USER = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key_prefix, true);//apro con permesso di write
+                    rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key_prefix, true);//apro con permesso di write
                     // The subkey is deleted and rebuilt so that no old numbered value survives
                     // next to the renumbered ones.
-                    HKEY_LOCAL_USER.DeleteSubKey(key_to_save, false);
-                    HKEY_LOCAL_USER.Close();
-                    HKEY_LOCAL_USER = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key_prefix + key_to_save);
+                    rk.DeleteSubKey(key_to_save, false);
+                    rk.Close();
+                    rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key_prefix + key_to_save);
                     foreach (string key in registry_items.Keys)
                     {
-                        HKEY_LOCAL_USER.SetValue(key, registry_items[key].ToString(), Microsoft.Win32.RegistryValueKind.String);
+                        rk.SetValue(key, registry_items[key].ToString(), Microsoft.Win32.RegistryValueKind.String);
                     }
-                    HKEY_LOCAL_USER.Close();
+                    rk.Close();
                 }
             }
             catch (Exception ex)
@@ -827,22 +826,22 @@ namespace ObneRex
         /// Appends the provider suffix that setConfigName later strips. Only the exact provider
         /// texts listed here are matched; any other string keeps the bare name.
         /// </summary>
-        private string Provider(string v2, string v1)
+        private string Provider(string connStr, string name)
         {
             // verifica a che database stiamo connettendoci
-            if (v2.Contains("Provider=SQLOLEDB.1"))
+            if (connStr.Contains("Provider=SQLOLEDB.1"))
             {
-                v1 += m_SQLSERVER;
+                name += m_SQLSERVER;
             }
-            else if (v2.Contains("Provider=Microsoft.Jet.OLEDB.4.0"))
+            else if (connStr.Contains("Provider=Microsoft.Jet.OLEDB.4.0"))
             {
-                v1 += m_MSACCESS;
+                name += m_MSACCESS;
             }
-            else if (v2.Contains("Provider=PostgreSQL"))
+            else if (connStr.Contains("Provider=PostgreSQL"))
             {
-                v1 += m_PostgreSQL;
+                name += m_PostgreSQL;
             }
-            return v1;
+            return name;
         }
 
         /// <summary>
@@ -872,22 +871,21 @@ namespace ObneRex
             if (!checkConnectionTestAndSaveReg())
                 return;
 
-            string v1 = "";
-            Dictionary<string, string> dict = new Dictionary<string, string>();
-            dict = dizionario(connection_string);
+            string nome = "";
+            Dictionary<string, string> dict = dizionario(connection_string);
 
             // Default names look like this: SQL Server "Sales - SRV01" (catalog - server), Access
             // "db.mdb" (the last path segment of Data Source), PostgreSQL "Database - Server".
             // Strings that name none of the three providers are not saved.
             if (dbType() == DbType.msSql)
-                v1 = dict["Initial Catalog"].ToString() + " - " +  dict["Data Source"].ToString();
+                nome = dict["Initial Catalog"] + " - " +  dict["Data Source"];
             else if(dbType() == DbType.msAccess)
             {
-                string[] path = dict["Data Source"].ToString().Split('\\');
-                v1 = path[path.Length - 1];
+                string[] path = dict["Data Source"].Split('\\');
+                nome = path[path.Length - 1];
             }
             else if(dbType() == DbType.PostgreSQL)
-                v1 = dict["Database"].ToString() + " - " +  dict["Server"].ToString(); 
+                nome = dict["Database"] + " - " +  dict["Server"]; 
             else
                 return;
 
@@ -896,25 +894,25 @@ namespace ObneRex
 
             do
             {
-                if (inputDialog.ShowInputDialog("Nome connessione", ref v1) == DialogResult.Cancel)
+                if (inputDialog.ShowInputDialog("Nome connessione", ref nome) == DialogResult.Cancel)
                     return;
-            } while (!TalleVik.checkStringName(v1, "nome della connessione"));
+            } while (!TalleVik.checkStringName(nome, "nome della connessione"));
 
             List<string> cfgString = listaConfig(m_key_Config);
             for(int i=0; i < cfgString.Count; i++)
             {
                 // Names are compared case-insensitively, so "Prod" and "PROD" count as the same
                 // name.
-                if(cfgString[i].Split('|')[0].ToUpper() == v1.ToUpper())
+                if(cfgString[i].Split('|')[0].ToUpper() == nome.ToUpper())
                 {
                     MessageBox.Show("Nome già presente, reinserire il nome della configurazione", "Errore");
                     return;
                 }
             }
 
-            string connStr = string.Empty;
-            ixrarixC.EncryptText(connection_string, "xxx", ref connStr);
-            nomeConnessione = v1 + "|" + connStr;
+            string cryptedConnStr = string.Empty;
+            ixrarixC.EncryptText(connection_string, "xxx", ref cryptedConnStr);
+            nomeConnessione = nome + "|" + cryptedConnStr;
             // update_history adds the entry only if this exact "name|encrypted" text is not
             // already stored.
             update_history(m_key_Config, nomeConnessione);
@@ -972,7 +970,6 @@ namespace ObneRex
             }
             else
             {
-                verify_connection();
                 if (verify_connection())
                 {
                     btnConfigConnect.BackColor = Color.GreenYellow;
@@ -995,8 +992,7 @@ namespace ObneRex
                 // which delete_from_history compares after decrypting.
                 ComboBoxValue cV = (ComboBoxValue)cmb_Config.SelectedItem;
                 string nome = "";
-                bool bSplit = true;
-                setConfigName(bSplit, ref nome);
+                setConfigName(true, ref nome);
                 delete_from_history(m_key_Config, nome + "|" + cV.connStr);
                 UpdateConfig();
             }
@@ -1011,11 +1007,11 @@ namespace ObneRex
         /// </summary>
         private List<string> listaConfig(string key_to_save)
         {
-            Microsoft.Win32.RegistryKey HKEY_LOCAL_USER = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key_prefix + key_to_save, false);
+            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key_prefix + key_to_save, false);
             List<string> cfgString = new List<string>();
-            if (HKEY_LOCAL_USER != null)
+            if (rk != null)
             {
-                foreach (string item in HKEY_LOCAL_USER.GetValueNames())
+                foreach (string item in rk.GetValueNames())
                 {
                     int serial = 0;
                     try
@@ -1029,13 +1025,13 @@ namespace ObneRex
                     }
                     if (serial <= HISTORY_MAX - 1)
                     {
-                        string key = string.Empty;
-                        string[] v = HKEY_LOCAL_USER.GetValue(item).ToString().Split('|');
-                        ixrarixC.DecryptText(v[1], "xxx", ref key);
-                        cfgString.Add(v[0] + "|" + key);
+                        string connStr = string.Empty;
+                        string[] v = rk.GetValue(item).ToString().Split('|');
+                        ixrarixC.DecryptText(v[1], "xxx", ref connStr);
+                        cfgString.Add(v[0] + "|" + connStr);
                     }
                 }
-                HKEY_LOCAL_USER.Close();
+                rk.Close();
             }
             return cfgString;
         }
@@ -1045,16 +1041,15 @@ namespace ObneRex
             {
                 ComboBoxValue cV = (ComboBoxValue)cmb_Config.SelectedItem;
 
-                Dictionary<string, string> dict = new Dictionary<string, string>();
-                dict = dizionario(cV.connStr);
+                Dictionary<string, string> dict = dizionario(cV.connStr);
 
                 // Fills the read-only boxes from the selected string. For Access the file path
                 // goes in the instance box; SQL Server and PostgreSQL fill both boxes.
                 if (dict.ContainsKey("Provider"))
                 {
-                    if (dict["Provider"].ToString() == "Microsoft.Jet.OLEDB.4.0")
+                    if (dict["Provider"] == "Microsoft.Jet.OLEDB.4.0")
                     {
-                        txtIstanza.Text = dict["Data Source"].ToString();
+                        txtIstanza.Text = dict["Data Source"];
 
                         // controlla se ci sono password o username
                         if (!dict.ContainsValue("Password") && !dict.ContainsValue("User ID"))
@@ -1063,17 +1058,17 @@ namespace ObneRex
                             label13.Visible = false;
                             return;
                         }
-                        var user = dict["User ID "].ToString();
+                        var user = dict["User ID "];
                     }
-                    else if (dict["Provider"].ToString() == "SQLOLEDB.1")
+                    else if (dict["Provider"] == "SQLOLEDB.1")
                     {
-                        txtIstanza.Text = dict["Data Source"].ToString();
-                        txtDb.Text = dict["Initial Catalog"].ToString();
+                        txtIstanza.Text = dict["Data Source"];
+                        txtDb.Text = dict["Initial Catalog"];
                     }
-                    else if (dict["Provider"].ToString() == "PostgreSQL")
+                    else if (dict["Provider"] == "PostgreSQL")
                     {
-                        txtIstanza.Text = dict["Server"].ToString();
-                        txtDb.Text = dict["Database"].ToString();
+                        txtIstanza.Text = dict["Server"];
+                        txtDb.Text = dict["Database"];
                     }
                     txtDb.Visible = true;
                     label13.Visible = true;
@@ -1110,8 +1105,7 @@ namespace ObneRex
                 {
                     ComboBoxValue cV = (ComboBoxValue)cmb_Config.SelectedItem;
                     string nome = "";
-                    bool bSplit = true;
-                    setConfigName(bSplit, ref nome);
+                    setConfigName(true, ref nome);
                     delete_from_history(m_key_Config, nome + "|" + cV.connStr);
 
                     UpdateConfig();
@@ -1141,7 +1135,6 @@ namespace ObneRex
                 {
                     sOutput = cV.name.Replace(m_PostgreSQL, "");
                 }
-                bSplit = false;
             }
             else
             {
@@ -1159,39 +1152,35 @@ namespace ObneRex
                 {
                     sOutput = cV.name + m_PostgreSQL;
                 }
-                bSplit = false;
             }
         }
         private void btnModifica_Click(object sender, EventArgs e)
         {
             ComboBoxValue cV = (ComboBoxValue)cmb_Config.SelectedItem;
-            bool bSplit = false;
+            bool bNameOk = false;
             string nome = "";
-            bool bOutput = true;
-            string sOutput = "";
-            setConfigName(bOutput, ref sOutput);
-            nome = sOutput;
+            setConfigName(true, ref nome);
             DrareLia inputDialog = new DrareLia();
 
-            while (!bSplit)
+            while (!bNameOk)
             {
                 if (inputDialog.ShowInputDialog("Nuovo nome della connessione", ref nome) == DialogResult.Cancel)
                     return;
-                bSplit = TalleVik.checkStringName(nome, "nuovo nome della connessione");
-                if (bSplit)
+                bNameOk = TalleVik.checkStringName(nome, "nuovo nome della connessione");
+                if (bNameOk)
                 {
                     // salvataggio config con nuovo nome 
                     string sOutput2 = "";
-                    setConfigName( bSplit, ref sOutput2);
+                    setConfigName(true, ref sOutput2);
                     // cV.name is reset to the bare stored name so the delete key matches
                     // "name|plain connection string" as written by listaConfig.
                     cV.name = sOutput2;
                     // The old entry is removed before the renamed one is saved, so only the new
                     // name is listed.
                     delete_from_history(m_key_Config, cV.name + "|" + cV.connStr);
-                    string provaCript = string.Empty;
-                    ixrarixC.EncryptText(cV.connStr, "xxx", ref provaCript);
-                    string nomeConnessione = nome + "|" + provaCript;
+                    string cryptedConnStr = string.Empty;
+                    ixrarixC.EncryptText(cV.connStr, "xxx", ref cryptedConnStr);
+                    string nomeConnessione = nome + "|" + cryptedConnStr;
                     // update_history places the renamed entry at slot 0 and shifts the others.
                     update_history(m_key_Config, nomeConnessione);
                     UpdateConfig();
