@@ -1,5 +1,6 @@
 /// <summary>
-/// Same codes as the constants in the LCManager form; both sets must keep the same values.
+/// Licence model codes, stored as LicenseModel in the registry; the LCManager form's constants take
+/// their values from here.
 /// </summary>
 internal static class LCModels
 {

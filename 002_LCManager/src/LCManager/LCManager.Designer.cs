@@ -62,7 +62,7 @@ namespace LCManager
             this.cbLicenceModels.Name = "cbLicenceModels";
             this.cbLicenceModels.Size = new System.Drawing.Size(263, 21);
             this.cbLicenceModels.TabIndex = 5;
-            this.cbLicenceModels.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.cbLicenceModels.SelectedIndexChanged += new System.EventHandler(this.cbLicenceModels_SelectedIndexChanged);
             // 
             // label1
             // 

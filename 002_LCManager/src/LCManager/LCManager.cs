@@ -16,10 +16,10 @@ namespace LCManager
     public partial class LCManager : Form
     {
 
-        const int CPAK_LICENSE_NONE = 1000;
-        const int CPAK_LICENSE_HWLOCK = 1001;
-        const int CPAK_LICENSE_SW = 1002;
-        const int CPAK_LICENSE_INET = 1003;
+        const int CPAK_LICENSE_NONE = LCModels.CPAK_LICENSE_NONE;
+        const int CPAK_LICENSE_HWLOCK = LCModels.CPAK_LICENSE_HWLOCK;
+        const int CPAK_LICENSE_SW = LCModels.CPAK_LICENSE_SW;
+        const int CPAK_LICENSE_INET = LCModels.CPAK_LICENSE_INET;
 
         RegManager m_regMan = new RegManager();
         private string m_swName = "CADPak";
@@ -41,7 +41,7 @@ namespace LCManager
             Application.Exit();  
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbLicenceModels_SelectedIndexChanged(object sender, EventArgs e)
         {
             switch (cbLicenceModels.SelectedIndex)
             {
@@ -54,18 +54,14 @@ namespace LCManager
 
         private void LoadForm(object sender, EventArgs e)
         {
-            int err = 0;
             string strDisplay = "";
 
             //  check administrator role
-            if (err == 0)
+            if (!m_regMan.IsUserAdmin())
             {
-                if (!m_regMan.IsUserAdmin())
-                {
-                    MessageBox.Show(rm.GetString("exec_as_admin"));
-                    Application.Exit();
-                    return;
-                }
+                MessageBox.Show(rm.GetString("exec_as_admin"));
+                Application.Exit();
+                return;
             }
 
             //  insert available models in dropdown list
@@ -138,7 +134,7 @@ namespace LCManager
                 }
             }
             
-            ObneRex.SyroBex _syroBexGet = new ObneRex.SyroBex();
+            ObneRex.SyroBex syroBex = new ObneRex.SyroBex();
 
             //  if no modifies respect to curret license, do nothing and return
             //
@@ -167,7 +163,7 @@ namespace LCManager
                 {
                     //  choose sorgent file path
                     //
-                    if (!_syroBexGet.CpGetFolderPath(initialPath,
+                    if (!syroBex.CpGetFolderPath(initialPath,
                                                      ref sorgentLicFilePath,
                                                      "Selezionare cartella dei file di licenza key/pwd"))
                     {
@@ -181,7 +177,7 @@ namespace LCManager
 
                     //  check sorgent files all exist
                     //
-                    if (_syroBexGet.fileExist(strKeyFile) && _syroBexGet.fileExist(strPwdFile))
+                    if (syroBex.fileExist(strKeyFile) && syroBex.fileExist(strPwdFile))
                     {
                         //  copy now
                         System.IO.File.Copy(strKeyFile, System.IO.Path.Combine(destLicFilePath, "CADPak.key"), true);
@@ -210,19 +206,19 @@ namespace LCManager
             {
                 //  print last current license
                 //
-                txtCurrentModel.Text = rm.GetString("unable_set_license") + " " + LCCode2String(Convert.ToInt32(SelectedLCModel));
+                txtCurrentModel.Text = rm.GetString("unable_set_license") + " " + LCCode2String(SelectedLCModel);
                 return;
             }
 
             //  print current license
             //
-            txtCurrentModel.Text = LCCode2String(Convert.ToInt32(SelectedLCModel));
+            txtCurrentModel.Text = LCCode2String(SelectedLCModel);
 
             //  set current license model
             //
-            CurrentLCModel = Convert.ToInt32(SelectedLCModel);
+            CurrentLCModel = SelectedLCModel;
 
-            MessageBox.Show(rm.GetString("modell") + " " + LCCode2String(Convert.ToInt32(SelectedLCModel)) + " " + rm.GetString("set"));
+            MessageBox.Show(rm.GetString("modell") + " " + LCCode2String(SelectedLCModel) + " " + rm.GetString("set"));
 
             //  if reset mode close LCManager
             //
@@ -245,7 +241,7 @@ namespace LCManager
         {
             // set dafult license
             if (!m_regMan.set(RegManager.RegEntries.localMachine,
-                              m_swName, "", "LicenseModel", (CPAK_LICENSE_NONE).ToString(),
+                              m_swName, "", "LicenseModel", CPAK_LICENSE_NONE.ToString(),
                               Microsoft.Win32.RegistryValueKind.DWord))
             {
                 MessageBox.Show(rm.GetString("unable_reset_license"), "Error",
@@ -369,8 +365,8 @@ namespace LCManager
             //*******************************
             //Registrazione Dlll
             //*******************************
-            ObneRex.COMRegister cOMRegister = new ObneRex.COMRegister();
-            cOMRegister.basicCADPakDLLRegistration(IsSti, ref errMsg);
+            ObneRex.COMRegister comRegister = new ObneRex.COMRegister();
+            comRegister.basicCADPakDLLRegistration(IsSti, ref errMsg);
 
             //*******************************
             //Creazione file ini
@@ -467,7 +463,7 @@ namespace LCManager
             string fullPath = iniFilePath + @"\" + iniName;
             try
             {
-                System.IO.File.WriteAllText(@fullPath, fullFileText);
+                System.IO.File.WriteAllText(fullPath, fullFileText);
               
             }
             catch (Exception ex)
