@@ -33,7 +33,7 @@ namespace ObneRex
             {
                 iniString += prop.Key+ $"={prop.Value}\n";
             }
-            return iniString ?? "";
+            return iniString;
         }
 
     }
