@@ -42,7 +42,7 @@ namespace Tests
         static Step Next(LCManagerForm form) => Do(() => Click(form, "btnAssegna"));
 
         [Fact]
-        public void L1_ShowsItalianTextsAndTheCurrentModel()
+        public void Start_ShowsItalianTextsAndTheCurrentModel()
         {
             SetModel(1001);
             var form = new LCManagerForm();
@@ -64,7 +64,7 @@ namespace Tests
         static extern int seteuid(uint uid);
 
         [Fact]
-        public void L2_AUserWhoIsNotAnAdministratorIsSentAway()
+        public void AdminCheck_AUserWhoIsNotAnAdministratorIsSentAway()
         {
             Assert.True(Reg.IsUserAdmin());
             var form = new LCManagerForm();
@@ -83,7 +83,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L3_SetsTheInternetModelOnceThenSaysItIsAlreadySet()
+        public void NewModel_SetsTheInternetModelOnceThenSaysItIsAlreadySet()
         {
             SetModel(0);
             var form = new LCManagerForm();
@@ -97,7 +97,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L4_HardwareLockCopiesKeyAndPasswordFiles()
+        public void HardwareLock_CopiesKeyAndPasswordFiles()
         {
             SetModel(1003);
             string dest = TempDir(), onlyKey = TempDir(), both = TempDir();
@@ -127,7 +127,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L7_PictureClickDeletesMDBGridManagerAndItsClsid()
+        public void PictureClick_DeletesMDBGridManagerAndItsClsid()
         {
             const string clsid = "{0D2F5A6E-1111-2222-3333-444455556666}";
             Registry.ClassesRoot.CreateSubKey(@"MDBGrid.Manager\CLSID").SetValue("", clsid);
@@ -201,7 +201,7 @@ namespace Tests
         [Theory]
         [InlineData("/enu", "License management", "Current license model", "Close")]
         [InlineData("/deu", "Lizenzverwaltung", "Aktuelles Lizenzmodell", "Schlie.*en")]
-        public void L1_StartsInEnglishOrGerman(string language, string title, string label, string close)
+        public void Start_InEnglishOrGerman(string language, string title, string label, string close)
         {
             Process lc = StartLCManager(ProgramDir, language);
             try
@@ -219,7 +219,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L5_ResetModeFinalisesTheInstallationThenSetsTheModel()
+        public void ResetMode_FinalisesTheInstallationThenSetsTheModel()
         {
             SetModel(1001);
             string dir = TempDir();
